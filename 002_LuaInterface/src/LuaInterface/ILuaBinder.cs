@@ -1,0 +1,7 @@
+namespace LuaInterface
+{
+    public interface ILuaBinder
+    {
+        void Bind(LuaState L);
+    }
+}
