@@ -37,13 +37,12 @@ public class LuaInterfaceTests
     }
 
     [Fact]
-    public void BoundSystemActionHandsLuaADelegate()
+    public void LuaStartedByTheLauncherBuildsSystemActionDelegates()
     {
-        LuaBinderProxy.Init();
-        LuaBinderProxy.Bind(L);
-        var action = (Action)L.DoString("return System.Action(function() n = n + 1 end)")[0];
+        LuaState state = new UnityEngine.GameObject().AddComponent<GameLauncher>().luaState;
+        var action = (Action)state.DoString("n = 0 return System.Action(function() n = n + 1 end)")[0];
         action();
-        Assert.Equal(1L, L.DoString("return n")[0]);
+        Assert.Equal(1L, state.DoString("return n")[0]);
     }
 
     [Fact]

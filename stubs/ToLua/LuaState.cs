@@ -10,6 +10,12 @@ namespace LuaInterface
         readonly NLua.Lua lua = new NLua.Lua();
         string module;
 
+        public LuaState()
+        {
+            // Lua's print goes to the engine's log.
+            lua.RegisterFunction("print", typeof(UnityEngine.Debug).GetMethod("Log"));
+        }
+
         public object[] DoString(string chunk)
         {
             return lua.DoString(chunk);

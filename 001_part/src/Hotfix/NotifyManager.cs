@@ -1,0 +1,12 @@
+using UnityEngine;
+
+namespace Hotfix
+{
+    public class NotifyManager
+    {
+        public void Tip(string text)
+        {
+            Debug.Log(text);
+        }
+    }
+}
