@@ -77,20 +77,20 @@ public class PVPSkyStoreExchangePanel : UIPanel, IUIGeneral
         m_Txt_Title = references[1] as TextMeshProUGUI;
         m_GRoll_itemList = references[2] as LoopGridScroll;
         m_Com_StoreItem = new Com_StoreItem();
-        m_Com_StoreItem.InitGeneralObjects((ReferenceCollector)(references[3] as ExportUI));
+        m_Com_StoreItem.InitGeneralObjects(references[3] as ExportUI);
         m_Obj_right = references[4] as GameObject;
         m_Btn_Buy = references[5] as CustomButton;
         m_Txt_Price = references[6] as TextMeshProUGUI;
         m_Com_PetInfoInStore = new Com_PetInfoInStore();
-        m_Com_PetInfoInStore.InitGeneralObjects((ReferenceCollector)(references[7] as ExportUI));
+        m_Com_PetInfoInStore.InitGeneralObjects(references[7] as ExportUI);
         m_Com_ItemInfoInStore = new Com_ItemInfoInStore();
-        m_Com_ItemInfoInStore.InitGeneralObjects((ReferenceCollector)(references[8] as ExportUI));
+        m_Com_ItemInfoInStore.InitGeneralObjects(references[8] as ExportUI);
         m_Obj_rightEmpty = references[9] as GameObject;
         m_Btn_Close = references[10] as CustomButton;
         m_Com_Mulit = new Com_Mulit();
-        m_Com_Mulit.InitGeneralObjects((ReferenceCollector)(references[11] as ExportUI));
+        m_Com_Mulit.InitGeneralObjects(references[11] as ExportUI);
         m_Currency = new Com_Currency();
-        m_Currency.InitGeneralObjects((ReferenceCollector)(references[12] as ExportUI));
+        m_Currency.InitGeneralObjects(references[12] as ExportUI);
         m_Obj_TabList = references[13] as GameObject;
         m_Tog_Tab_1 = references[14] as CustomToggle;
         m_Tog_Tab_2 = references[15] as CustomToggle;
@@ -220,9 +220,8 @@ public class PVPSkyStoreExchangePanel : UIPanel, IUIGeneral
         {
             Com_StoreItem cell = new Com_StoreItem();
             cell.InitGeneralObjects(_obj);
-            ToggleGroup toggleGroup = m_GRoll_itemList.GetComponent<ToggleGroup>();
             // All cells share the scroll's ToggleGroup, so at most one item is selected at a time.
-            cell.toggle.group = toggleGroup;
+            cell.toggle.group = m_GRoll_itemList.GetComponent<ToggleGroup>();
             storeItemDict.Add(id, cell);
         }
 

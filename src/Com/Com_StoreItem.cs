@@ -30,7 +30,7 @@ public class Com_StoreItem
         toggle = references[0] as Toggle;
         m_Txt_Name = references[1] as TextMeshProUGUI;
         m_Com_PetAndItem = new Com_PetAndItem();
-        m_Com_PetAndItem.InitGeneralObjects((ReferenceCollector)(references[2] as ExportUI));
+        m_Com_PetAndItem.InitGeneralObjects(references[2] as ExportUI);
     }
 
     public void ClearGeneralObjects()
@@ -67,7 +67,7 @@ public class Com_PetAndItem
         this.collector = collector;
         UnityEngine.Object[] references = collector.ReferenceMap;
         m_Com_Item = new Com_Item();
-        m_Com_Item.InitGeneralObjects((ReferenceCollector)(references[0] as ExportUI));
+        m_Com_Item.InitGeneralObjects(references[0] as ExportUI);
     }
 
     public void ClearGeneralObjects()

@@ -1,5 +1,3 @@
-#pragma warning disable CS0618
-
 namespace Elravex.Hotfix{
     /// <summary>
     /// Public fields let Newtonsoft.Json fill both values without attributes.
