@@ -47,7 +47,7 @@ public class PVPSkyStoreExchangePanel : UIPanel, IUIGeneral
     /// </summary>
     private Dictionary<int, int> m_Info; //购买次数
     private List<ApexShopConfig> commodityList;
-    private List<CivilianShopConfig> commodityListT;
+    private List<CivilianShopConfig> civilianCommodityList;
     private string m_Uid;
     private PVP_OPEN_TYPE PvpType;
 
@@ -151,7 +151,7 @@ public class PVPSkyStoreExchangePanel : UIPanel, IUIGeneral
         storeItemDict = new Dictionary<int, Com_StoreItem>();
 
         commodityList = Manager<ShopManager>.Instance.PVPSkyShopConfig;
-        commodityListT = Manager<ShopManager>.Instance.CivilianShopConfig;
+        civilianCommodityList = Manager<ShopManager>.Instance.CivilianShopConfig;
         m_Btn_Close.onClick.AddListener(HideMe);
         m_Btn_Background.onClick.AddListener(HideMe);
         // The scroll calls OnCellCallback for each visible cell, both on Load and on Refresh.
@@ -193,7 +193,7 @@ public class PVPSkyStoreExchangePanel : UIPanel, IUIGeneral
                 break;
             case PVP_OPEN_TYPE.wholePeople:
                 m_Info = Manager<ActivityManager>.Instance.GetCiviShopBuyByUid(m_Uid);
-                m_GRoll_itemList.Load(commodityListT.Count);
+                m_GRoll_itemList.Load(civilianCommodityList.Count);
                 break;
         }
 
@@ -275,11 +275,11 @@ public class PVPSkyStoreExchangePanel : UIPanel, IUIGeneral
 
         if (PvpType == PVP_OPEN_TYPE.wholePeople)
         {
-            storeItemDict[id].SetStoreExchange(commodityListT[index].Goods[0]);
+            storeItemDict[id].SetStoreExchange(civilianCommodityList[index].Goods[0]);
 
-            if (commodityListT[index].Limit > 0)
+            if (civilianCommodityList[index].Limit > 0)
             {
-                storeItemDict[id].m_Com_PetAndItem.m_Com_Item.m_Txt_Num.text = $"{buyNum}/{commodityListT[index].Limit}";
+                storeItemDict[id].m_Com_PetAndItem.m_Com_Item.m_Txt_Num.text = $"{buyNum}/{civilianCommodityList[index].Limit}";
             }
 
             storeItemDict[id].toggle.onValueChanged.RemoveAllListeners();
@@ -295,7 +295,7 @@ public class PVPSkyStoreExchangePanel : UIPanel, IUIGeneral
                         m_Obj_right.SetActive(true);
                     }
 
-                    var item = commodityListT[index];
+                    var item = civilianCommodityList[index];
                     m_Com_ItemInfoInStore.collector.gameObject.SetActive(true);
                     price = item.Price;
                     RefreshCurr(1);
@@ -318,7 +318,7 @@ public class PVPSkyStoreExchangePanel : UIPanel, IUIGeneral
     {
         itemNum = num;
         int coinId = Manager<ConfigManager>.Instance.GetTbApexBaseConfig().CoinId;
-        string itemName = Manager<ConfigManager>.Instance.GetTbItemConfig().DataMap[coinId].Secretname;
+        string itemName = Manager<ConfigManager>.Instance.GetTbItemConfig().DataMap[coinId].Name;
         m_Txt_Price.text = $"{itemName}×{itemNum * price}";
     }
 

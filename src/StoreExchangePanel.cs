@@ -240,7 +240,7 @@ public class StoreExchangePanel : UIPanel, IUIGeneral
     void RefreshCurr(int num)
     {
         itemNum = num;
-        m_Txt_Price.text = $"{Manager<ConfigManager>.Instance.GetTbItemConfig().DataMap[m_currCostItem.Price[0].Id].Secretname}×{itemNum * price}";
+        m_Txt_Price.text = $"{Manager<ConfigManager>.Instance.GetTbItemConfig().DataMap[m_currCostItem.Price[0].Id].Name}×{itemNum * price}";
     }
 
     /// <summary>

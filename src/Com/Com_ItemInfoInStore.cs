@@ -48,7 +48,7 @@ public class Com_ItemInfoInStore
         this.limit = limit;
         this.buyNum = buyNum;
         this.onNum = onNum;
-        m_Txt_Name.text = Manager<ConfigManager>.Instance.GetTbItemConfig().DataMap[goods.Id].Secretname;
+        m_Txt_Name.text = Manager<ConfigManager>.Instance.GetTbItemConfig().DataMap[goods.Id].Name;
         num = 1;
         m_Txt_Num.text = num.ToString();
     }

@@ -74,6 +74,6 @@ public class Com_Currency
     public void SetUid(string uid)
     {
         var items = Manager<ConfigManager>.Instance.GetTbItemConfig().DataMap;
-        m_Txt_Currency.text = string.Join("  ", Manager<PlayerManager>.Instance.Players[uid].Select(currency => $"{items[currency.Key].Secretname} {currency.Value}"));
+        m_Txt_Currency.text = string.Join("  ", Manager<PlayerManager>.Instance.Players[uid].Select(currency => $"{items[currency.Key].Name} {currency.Value}"));
     }
 }

@@ -47,7 +47,7 @@ public class Com_StoreItem
     /// </summary>
     public void SetStoreExchange(ItemCount goods)
     {
-        m_Txt_Name.text = Manager<ConfigManager>.Instance.GetTbItemConfig().DataMap[goods.Id].Secretname;
+        m_Txt_Name.text = Manager<ConfigManager>.Instance.GetTbItemConfig().DataMap[goods.Id].Name;
         m_Com_PetAndItem.m_Com_Item.m_Txt_Num.text = "";
     }
 

@@ -27,7 +27,7 @@ namespace cfg
 
     public class ItemConfig
     {
-        public string Secretname;
+        public string Name;
     }
 
     /// <summary>
